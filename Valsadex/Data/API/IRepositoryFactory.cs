@@ -1,0 +1,5 @@
+namespace Valsadex.Data.API;
+
+public interface IRepositoryFactory
+{
+}

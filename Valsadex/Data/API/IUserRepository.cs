@@ -1,0 +1,7 @@
+using Valsadex.Domain.Models;
+
+namespace Valsadex.Data.API;
+
+public interface IUserRepository : IRepository<User>
+{
+}

@@ -1,0 +1,7 @@
+using Valsadex.Data.API;
+
+namespace Valsadex.Data.Mongo;
+
+public class RepositoryFactory : IRepositoryFactory
+{
+}

@@ -1,0 +1,5 @@
+namespace Valsadex.Domain.Models;
+
+public class ExternalApplication : BaseModel
+{
+}

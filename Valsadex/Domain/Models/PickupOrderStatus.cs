@@ -1,0 +1,8 @@
+namespace Valsadex.Domain.Models;
+
+public enum PickupOrderStatus
+{
+    Created,
+    Ordered,
+    PickedUp
+}
