@@ -1,0 +1,6 @@
+namespace Valsadex.External.API;
+
+public interface ISMSSender
+{
+    Task SendSMS(string sender, string recipient, string content);
+}

@@ -1,0 +1,6 @@
+namespace Valsadex.Services.Interfaces;
+
+public interface IEncryptor
+{
+    string Encrypt(string text);
+}

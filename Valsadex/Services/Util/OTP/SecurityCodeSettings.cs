@@ -1,0 +1,6 @@
+namespace Valsadex.Services.Util.OTP;
+
+public class SecurityCodeSettings
+{
+    public int ExpiryMinutes { get; set; }
+}

@@ -1,0 +1,5 @@
+namespace Valsadex.Services.Util.SMS;
+
+public class CustomerMessageDesriptionConfig
+{
+}

@@ -1,0 +1,6 @@
+namespace Valsadex.Services.Util.SMS;
+
+public class SMSConfig
+{
+    public string Sender { get; set; }
+}
