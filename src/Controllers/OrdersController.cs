@@ -70,6 +70,7 @@ public class OrdersController : ControllerBase
     [HttpDelete]
     public async Task<IActionResult> DeleteById(string id)
     {
+        await orderService.DeleteById(id);
         return Ok();
     }
 

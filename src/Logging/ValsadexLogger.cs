@@ -82,9 +82,9 @@ namespace TaltaVel.Logging
         /// <inheritdoc />
         public void LogException(Exception exception)
         {
-            // The exception message is appended after the user template, so the four stored
-            // parameters still line up with the first four placeholders.
-            logger.LogError(exception, this.additionalInfo + ", Message: " + exception.Message, additionalInfoParams);
+            // The exception message fills a fifth placeholder after the user template, so braces in
+            // it are not read as placeholders.
+            logger.LogError(exception, this.additionalInfo + ", Message: {Message}", [.. additionalInfoParams, exception.Message]);
         }
 
         /// <summary>

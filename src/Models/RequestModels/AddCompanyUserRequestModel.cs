@@ -1,0 +1,6 @@
+namespace TaltaVel.Models.RequestModels;
+
+public class AddCompanyUserRequestModel
+{
+    public string UserId { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace TaltaVel.Models.RequestModels;
+
+public class CompanyIdRequestModel
+{
+    public string CompanyId { get; set; }
+}

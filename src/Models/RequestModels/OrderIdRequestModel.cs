@@ -1,0 +1,6 @@
+namespace TaltaVel.Models.RequestModels;
+
+public class OrderIdRequestModel
+{
+    public string OrderId { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace TaltaVel.Models.RequestModels;
+
+public class OrderRequestModel
+{
+    public string ImageId { get; set; }
+}

@@ -1,0 +1,8 @@
+using Valsadex.Domain.Models;
+
+namespace TaltaVel.Models.RequestModels;
+
+public class OrderStatusRequestModel
+{
+    public PickupOrderStatus Status { get; set; }
+}

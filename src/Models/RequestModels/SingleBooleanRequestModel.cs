@@ -1,0 +1,6 @@
+namespace TaltaVel.Models.RequestModels;
+
+public class SingleBooleanRequestModel
+{
+    public bool Value { get; set; }
+}
