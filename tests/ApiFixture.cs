@@ -44,7 +44,7 @@ public class ApiFixture : WebApplicationFactory<Program>
     {
         for (var i = 0; i < 50; i++)
         {
-            var line = File.Exists(Environment.GetEnvironmentVariable("BREVO_OUTBOX")) ? File.ReadLines(Environment.GetEnvironmentVariable("BREVO_OUTBOX")).LastOrDefault(l => l.Contains(text)) : null;
+            var line = File.ReadLines(Environment.GetEnvironmentVariable("BREVO_OUTBOX")).LastOrDefault(l => l.Contains(text));
             if (line != null)
             {
                 return line;

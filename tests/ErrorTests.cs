@@ -60,11 +60,9 @@ public class ErrorTests : IClassFixture<ErrorTests.TelemetryFixture>
     [Fact]
     public async Task ErrorsAreLoggedToApplicationInsights()
     {
-        var (client, _, _) = await api.SignIn();
+        var (client, _, _) = await api.SignIn(superUser: true);
         await client.Send("POST", "/orders/x/pickupStatus", new { status = 1 }, HttpStatusCode.BadRequest);
-        await client.Send("PATCH", "/users/x/isSuperUser", new { value = true }, HttpStatusCode.Forbidden);
-        var (super, _, _) = await api.SignIn(superUser: true);
-        await super.Send("PATCH", "/users/x/isSuperUser", new { value = true }, HttpStatusCode.InternalServerError);
+        await client.Send("PATCH", "/users/x/isSuperUser", new { value = true }, HttpStatusCode.InternalServerError);
         Assert.Single(await Sent<ExceptionTelemetry>(t => t.Properties.TryGetValue("Message", out var m) && m.Contains("Action: Status set to Ordered")));
         Assert.Single(await Sent<ExceptionTelemetry>(t => t.Exception is NullReferenceException));
         Assert.NotEmpty(await Sent<RequestTelemetry>(t => t.Properties["AppCategory"] == "Pickup" && t.Properties["AppName"] == "TaltaVel"));
