@@ -40,23 +40,22 @@ public class CompanyService
     {
         var servingIds = (await companyPostNumberRepository.Find(cpn => cpn.PostNumber == matchCriteria.PostNumber)).Select(cpn => cpn.CompanyId);
         var groupIds = (await companyPickupGroupRepository.Find(cpg => cpg.PickupGroupId == matchCriteria.PickupGroupId)).Select(cpg => cpg.CompanyId);
-        var companyIds = servingIds.Intersect(groupIds).ToList();
-        return await companyRepository.Find(c => companyIds.Contains(c.Id));
+        return await GetCompaniesByIds(servingIds.Intersect(groupIds));
     }
 
     public async Task<List<Company>> GetCompanyUsersByAdminUser(string userId)
     {
-        return await GetCompaniesOf(await companyUserRepository.Find(cu => cu.UserId == userId && cu.IsAdmin));
+        return await GetCompaniesByIds((await companyUserRepository.Find(cu => cu.UserId == userId && cu.IsAdmin)).Select(cu => cu.CompanyId));
     }
 
     public async Task<List<Company>> GetCompanyUsersByPickupUser(string userId)
     {
-        return await GetCompaniesOf(await companyUserRepository.Find(cu => cu.UserId == userId && cu.IsPickupUser));
+        return await GetCompaniesByIds((await companyUserRepository.Find(cu => cu.UserId == userId && cu.IsPickupUser)).Select(cu => cu.CompanyId));
     }
 
-    private async Task<List<Company>> GetCompaniesOf(List<CompanyUser> companyUsers)
+    private async Task<List<Company>> GetCompaniesByIds(IEnumerable<string> ids)
     {
-        var companyIds = companyUsers.Select(cu => cu.CompanyId).ToList();
+        var companyIds = ids.ToList();
         return await companyRepository.Find(c => companyIds.Contains(c.Id));
     }
 
@@ -125,18 +124,20 @@ public class CompanyService
 
     public async Task<bool> ChangeAdminRights(string companyId, string userId, bool hasRights)
     {
-        var companyUser = await GetCompanyUserRights(companyId, userId);
-        companyUser.IsAdmin = hasRights;
-        await companyUserRepository.Update(companyUser);
-        return companyUser.IsAdmin;
+        return (await ChangeRights(companyId, userId, cu => cu.IsAdmin = hasRights)).IsAdmin;
     }
 
     public async Task<bool> ChangePickupUserRights(string companyId, string userId, bool hasRights)
     {
+        return (await ChangeRights(companyId, userId, cu => cu.IsPickupUser = hasRights)).IsPickupUser;
+    }
+
+    private async Task<CompanyUser> ChangeRights(string companyId, string userId, Action<CompanyUser> change)
+    {
         var companyUser = await GetCompanyUserRights(companyId, userId);
-        companyUser.IsPickupUser = hasRights;
+        change(companyUser);
         await companyUserRepository.Update(companyUser);
-        return companyUser.IsPickupUser;
+        return companyUser;
     }
 
     public async Task<List<PickupGroup>> GetCompanyPickupGroups(string companyId)
