@@ -3,6 +3,7 @@ using Microsoft.ApplicationInsights.Channel;
 using Microsoft.ApplicationInsights.DataContracts;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.Extensions.DependencyInjection;
+using Valsadex.Common.Logging;
 using Xunit;
 
 // Application Insights tracks each request through whichever host in the process sees it first,
@@ -65,6 +66,7 @@ public class ErrorTests : IClassFixture<ErrorTests.TelemetryFixture>
         await client.Send("PATCH", "/users/x/isSuperUser", new { value = true }, HttpStatusCode.InternalServerError);
         Assert.Single(await Sent<ExceptionTelemetry>(t => t.Properties.TryGetValue("Message", out var m) && m.Contains("Action: Status set to Ordered")));
         Assert.Single(await Sent<ExceptionTelemetry>(t => t.Exception is NullReferenceException));
+        api.Get<IPelmeVoLogger<ErrorTests>>().LogDebug("Outside a request");
         Assert.NotEmpty(await Sent<RequestTelemetry>(t => t.Properties["AppCategory"] == "Pickup" && t.Properties["AppName"] == "TaltaVel"));
     }
 }

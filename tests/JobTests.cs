@@ -1,6 +1,7 @@
 using System.Net;
 using System.Text.Json;
 using Microsoft.AspNetCore.Hosting;
+using Valsadex.Common.Logging;
 using Valsadex.Data.API;
 using Valsadex.Domain.Models;
 using Xunit;
@@ -68,8 +69,11 @@ public class JobTests : IClassFixture<ApiFixture>
     public async Task Users()
     {
         var (client, id, email) = await api.SignIn();
+        var (_, otherId, _) = await api.SignIn();
         var (super, _) = await NewCompany();
-        Assert.Contains(id, (await client.Send("GET", "/users")).Ids());
+        await client.Send("GET", "/users", status: HttpStatusCode.Forbidden);
+        Assert.Contains(id, (await super.Send("GET", "/users")).Ids());
+        await client.Send("PUT", "/users", new { id = otherId, name = "Renamed", email }, HttpStatusCode.Forbidden);
         await client.Send("PUT", "/users", new { id, name = "Renamed", email, isSuperUser = true, password = "other" });
         await client.Send("POST", "/auth/user", new { username = email, password = "secret" });
         Assert.Equal("Renamed False False", (await client.Send("GET", "/users/me")).Fields("name", "isSuperUser", "isAdmin"));
@@ -82,15 +86,18 @@ public class JobTests : IClassFixture<ApiFixture>
     public async Task Cars()
     {
         var client = api.CreateClient();
+        var (user, _, email) = await api.SignIn();
         var color = Guid.NewGuid().ToString();
         var id = (await client.Send("POST", "/cars", new { name = "Volvo", color })).Id();
         await client.Send("POST", "/cars/list", new[] { new { name = "Saab", color }, new { name = "VW", color = "blue" } });
-        await client.Send("PUT", "/cars", new { id, name = "Volvo 240", color });
+        await client.Send("PUT", "/cars", new { id, name = "Volvo 240", color }, HttpStatusCode.Unauthorized);
+        await user.Send("PUT", "/cars", new { id, name = "Volvo 240", color });
         Assert.Equal("Volvo 240", (await client.Send("GET", $"/cars/{id}")).Field("name"));
-        await client.Send("DELETE", $"/cars?id={id}");
-        var (user, _, email) = await api.SignIn();
+        await client.Send("DELETE", $"/cars?id={id}", status: HttpStatusCode.Unauthorized);
+        await user.Send("DELETE", $"/cars?id={id}");
         Assert.Equal("Saab", (await user.Send("GET", $"/cars?color={color}"))[0].Field("name"));
-        await client.Send("POST", $"/cars/sendemail/Ola/{email}");
+        await client.Send("POST", $"/cars/sendemail/Ola/{email}", status: HttpStatusCode.Unauthorized);
+        await user.Send("POST", $"/cars/sendemail/Ola/{email}");
         Assert.Contains("Ola", await ApiFixture.Outbox(email));
     }
 
@@ -146,8 +153,9 @@ public class JobTests : IClassFixture<ApiFixture>
     public async Task CompanySmsSettings()
     {
         var (client, companyId) = await NewCompany();
-        var id = (await client.Send("POST", $"/companies/{companyId}/smssettings", new { companyId, senderName = "Acme" })).Id();
-        await client.Send("PUT", $"/companies/{companyId}/smssettings", new { id, companyId, senderName = "AcmeSMS" });
+        var id = (await client.Send("POST", $"/companies/{companyId}/smssettings", new { senderName = "Acme" })).Id();
+        await client.Send("PUT", $"/companies/{companyId}/smssettings", new { id, senderName = "AcmeSMS" });
+        await (await api.SignIn()).Client.Send("PUT", $"/companies/{companyId}/smssettings", new { id, senderName = "Other" }, HttpStatusCode.Forbidden);
         Assert.Equal("AcmeSMS", (await client.Send("GET", $"/companies/{companyId}/smssettings")).Field("senderName"));
     }
 
@@ -246,6 +254,7 @@ public class JobTests : IClassFixture<ApiFixture>
         var imageId = (await client.Send("POST", $"/orders/{id}/orderimages", new { image = "aGVsbG8=" })).Id();
         Assert.Equal([imageId], (await client.Send("GET", $"/orders/{id}/orderimages")).Ids());
         Assert.Equal("aGVsbG8=", (await client.Send("GET", $"/orders/{id}/orderimages/{imageId}")).Field("image"));
+        await client.Send("GET", $"/orders/x/orderimages/{imageId}", status: HttpStatusCode.NoContent);
         Assert.Contains(imageId, (await client.Send("GET", "/orders/orderimages/")).Ids());
         await client.Send("PATCH", $"/orders/{id}/defaultImage", new { imageId });
         Assert.Equal(imageId, (await client.Send("GET", $"/orders/{id}")).Field("defaultImageId"));
@@ -260,6 +269,7 @@ public class JobTests : IClassFixture<ApiFixture>
         Assert.Equal(userId, (await client.Send("POST", $"/orders/{id}/pickupImages", new { image = "aW1n" })).Field("userId"));
         Assert.Equal(2, (await api.Get<IOrderLogRepository>().Find(l => l.OrderId == id && l.UserId == userId)).Count);
         Assert.Equal("Order x does not exist", (await client.Send("POST", "/orders/x/pickupStatus", new { status = 1 }, HttpStatusCode.BadRequest)).GetString());
+        api.Get<IPelmeVoLogger<JobTests>>().LogDebug("Outside a request");
     }
 
     [Fact]
@@ -271,6 +281,7 @@ public class JobTests : IClassFixture<ApiFixture>
         var last = (await client.Send("POST", $"/orders/{id}/reportIssue", new { message = "Dog" })).Id();
         Assert.Equal([first, last], (await client.Send("GET", $"/orders/{id}/issues")).Ids());
         Assert.Equal(userId, (await client.Send("GET", $"/orders/{id}/issues/{first}")).Field("senderId"));
+        await client.Send("GET", $"/orders/x/issues/{first}", status: HttpStatusCode.NoContent);
         Assert.Equal(last, (await client.Send("GET", $"/orders/{id}/issues/latest")).Id());
     }
 
@@ -282,6 +293,7 @@ public class JobTests : IClassFixture<ApiFixture>
         var routeId = (await client.Send("POST", routes, new { name = "Monday" })).Id();
         await client.Send("PUT", $"{routes}/{routeId}", new { name = "Monday AM" });
         Assert.Equal("Monday AM", (await client.Send("GET", $"{routes}/{routeId}")).Field("name"));
+        await client.Send("GET", $"/companies/x/pickupRoutes/{routeId}", status: HttpStatusCode.NoContent);
         Assert.Equal([routeId], (await client.Send("GET", routes)).Ids());
         var (first, second) = (await NewOrder(client), await NewOrder(client));
         await client.Send("POST", $"{routes}/{routeId}/orders", new { orderId = first });

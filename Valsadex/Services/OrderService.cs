@@ -146,9 +146,9 @@ public class OrderService
         return await orderImageRepository.GetAll();
     }
 
-    public async Task<OrderImage> GetById(string imageId)
+    public async Task<OrderImage> GetById(string orderId, string imageId)
     {
-        return await orderImageRepository.GetById(imageId);
+        return (await orderImageRepository.Find(i => i.Id == imageId && i.OrderId == orderId)).FirstOrDefault();
     }
 
     public async Task<OrderImage> AddNewOrderImage(OrderImage image, string orderId)
@@ -179,9 +179,9 @@ public class OrderService
         return await issueRepository.Find(i => i.OrderId == orderId);
     }
 
-    public async Task<OrderIssueMessage> GetIssueById(string issueId)
+    public async Task<OrderIssueMessage> GetIssueById(string orderId, string issueId)
     {
-        return await issueRepository.GetById(issueId);
+        return (await issueRepository.Find(i => i.Id == issueId && i.OrderId == orderId)).FirstOrDefault();
     }
 
     public async Task<OrderIssueMessage> GetLastIssueMessage(string orderId)

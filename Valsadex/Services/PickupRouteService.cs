@@ -26,9 +26,9 @@ public class PickupRouteService
         return route;
     }
 
-    public async Task<PickupRoute> GetPickupRouteById(string routeId)
+    public async Task<PickupRoute> GetPickupRouteById(string companyId, string routeId)
     {
-        return await pickupRouteRepository.GetById(routeId);
+        return (await pickupRouteRepository.Find(r => r.Id == routeId && r.CompanyId == companyId)).FirstOrDefault();
     }
 
     public async Task<PickupRoute> UpdatePickupRoute(PickupRoute route, string companyId, string routeId)

@@ -46,6 +46,7 @@ namespace TaltaVel.Controllers
              return Ok(cars);
         }
 
+        [Authorize]
         [HttpPut]
         public async Task<IActionResult> Update(Car car)
         {
@@ -53,6 +54,7 @@ namespace TaltaVel.Controllers
             return Ok(car);
         }
 
+        [Authorize]
         [HttpDelete]
         public async Task<IActionResult> DeleteById(string id)
         {
@@ -60,6 +62,7 @@ namespace TaltaVel.Controllers
             return Ok();
         }
 
+        [Authorize]
         [HttpPost]
         [Route("sendemail/{name}/{email}")]
         public async Task<IActionResult> SendEmail(string name, string email)

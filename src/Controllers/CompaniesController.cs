@@ -227,15 +227,19 @@ public class CompaniesController : ControllerBase
 
          [HttpPost]
         [Route("{companyId}/smssettings")]
+        [AuthorizeSuperUser]
         public async Task<IActionResult> CreateSmsSettings(string companyId, CompanySmsSetting companysmssettings)
         {
+            companysmssettings.CompanyId = companyId;
             companysmssettings = await companyService.AddCompanySmsSettings(companysmssettings);
             return Ok(companysmssettings);
         }
 
         [HttpPut("{companyId}/smssettings")]
-        public async Task<IActionResult> updateSmsSettings(CompanySmsSetting companysmssettings)
+        [AuthorizeSuperUser]
+        public async Task<IActionResult> updateSmsSettings(string companyId, CompanySmsSetting companysmssettings)
         {
+            companysmssettings.CompanyId = companyId;
             return Ok(await companyService.UpdateCompanySmsSettings(companysmssettings));
         }
 

@@ -131,7 +131,7 @@ public class OrdersController : ControllerBase
     [HttpGet]
     public async Task<IActionResult> GetOrderImageById(string orderId, string imageId)
     {
-        var result = await orderService.GetById(imageId);
+        var result = await orderService.GetById(orderId, imageId);
 
         return Ok(result);
     }
@@ -206,7 +206,7 @@ public class OrdersController : ControllerBase
     [HttpGet]
     public async Task<IActionResult> GetIssueById(string orderId, string issueId)
     {
-        var result = await orderService.GetIssueById(issueId);
+        var result = await orderService.GetIssueById(orderId, issueId);
 
         return Ok(result);
     }

@@ -39,7 +39,7 @@ public class PickupRoutesController : ControllerBase
     [HttpGet("companies/{companyId}/pickupRoutes/{routeId}")]
     public async Task<IActionResult> GetPikcupRouteById(string companyId, string routeId)
     {
-        var result = await pickupRouteService.GetPickupRouteById(routeId);
+        var result = await pickupRouteService.GetPickupRouteById(companyId, routeId);
 
         return Ok(result);
     }

@@ -33,7 +33,7 @@ public class UsersController : ControllerBase
     }
 
     [HttpGet]
-    [Authorize]
+    [AuthorizeSuperUser]
     public async Task<IActionResult> GetAllUsers()
     {
         var result = await userService.GetAllUsers();
@@ -76,6 +76,11 @@ public class UsersController : ControllerBase
     [Authorize]
     public async Task<IActionResult> UpdateUser(User user)
     {
+        if (user.Id != loggedInUser.UserId && !loggedInUser.IsSuperUser)
+        {
+            return Forbid();
+        }
+
         var result = await userService.UpdateUser(user);
 
         return Ok(result);

@@ -40,7 +40,7 @@ namespace TaltaVel.Logging
             additionalInfoParams.Add("UserId", loggedInUser?.UserId);
             additionalInfoParams.Add("UserName", loggedInUser?.Name);
             additionalInfoParams.Add("UserEmail", loggedInUser?.Email);
-            additionalInfoParams.Add("RequestPath", contextAccessor?.HttpContext.Request.Path.ToString());
+            additionalInfoParams.Add("RequestPath", contextAccessor?.HttpContext?.Request.Path.ToString());
         }
 
         /// <inheritdoc />
@@ -58,15 +58,15 @@ namespace TaltaVel.Logging
         /// <inheritdoc />
         public void LogException(BaseException exception)
         {
-            // The indexer is used rather than Add, so repeated calls replace "Message" instead of
-            // throwing on a duplicate key. The value also stays in the shared dictionary after
-            // this call returns.
-            additionalInfoParams["Message"] = $"Exception : {exception.GetType().Name}, Action: {exception.Action}, " +
+            // "Message" is set on a copy, so it doesn't stay on this instance's later traces and
+            // exceptions.
+            var properties = new Dictionary<string, string>(additionalInfoParams);
+            properties["Message"] = $"Exception : {exception.GetType().Name}, Action: {exception.Action}, " +
                 $"Info: {exception.InnerException?.GetType().Name}, {exception.InnerException?.Message}";
 
             // The summary goes out as a custom property next to the exception, so Action and the
             // inner exception's type and message can be searched without opening the stack.
-            telemetryClient.TrackException(exception, additionalInfoParams);
+            telemetryClient.TrackException(exception, properties);
             
         }
     }

@@ -39,7 +39,7 @@ namespace TaltaVel.Logging
                 loggedInUser.UserId, 
                 loggedInUser.Email, 
                 loggedInUser.Name,
-                contextAccessor?.HttpContext.Request.Path
+                contextAccessor?.HttpContext?.Request.Path
             };
         }
 
