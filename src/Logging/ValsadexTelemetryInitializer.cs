@@ -25,10 +25,10 @@ namespace TaltaVel.Logging
         public void Initialize(ITelemetry telemetry)
         {
             // app telemetry (default configuration)
-            if (telemetry is RequestTelemetry appDependency)
+            if (telemetry is RequestTelemetry requestTelemetry)
             {
-                appDependency.Properties["AppCategory"] = appLoggingSettings.AppCategory;
-                appDependency.Properties["AppName"] = appLoggingSettings.AppName; 
+                requestTelemetry.Properties["AppCategory"] = appLoggingSettings.AppCategory;
+                requestTelemetry.Properties["AppName"] = appLoggingSettings.AppName; 
             }
         }
     }
