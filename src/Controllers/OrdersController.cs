@@ -221,7 +221,7 @@ public class OrdersController : ControllerBase
     }
 
     [HttpPatch("orderInRoute")]
-    public async Task<IActionResult> UpdateCompany(List<PickupOrder> orders)
+    public async Task<IActionResult> UpdateOrderInRoute(List<PickupOrder> orders)
     {
 
         await orderService.UpdateOrderInRoute(orders);
